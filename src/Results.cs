@@ -373,7 +373,7 @@ namespace GALHider
             // The path is confirmed only when no exception was caught.
             if (!bError)
             {
-                MessageBox.Show("A report file has been saved to your desktop at " + strPath, "GALHider", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("A report file has been saved to your desktop at " + strPath, "GALHider", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
     }
