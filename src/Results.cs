@@ -296,7 +296,7 @@ namespace GALHider
         private void m_SaveReportButton_Click(object sender, EventArgs e)
         {
             System.IO.FileStream fs = null;
-            System.IO.StreamWriter sr = null;
+            System.IO.StreamWriter sw = null;
             string strPath = "";
             bool bError = false;
             try
@@ -306,14 +306,14 @@ namespace GALHider
                 // earlier save.
                 strPath += "\\GALHider Results.txt";
                 fs = new System.IO.FileStream(strPath, System.IO.FileMode.Create);
-                sr = new System.IO.StreamWriter(fs);
+                sw = new System.IO.StreamWriter(fs);
 
-                sr.WriteLine("-- GALHider Report");
-                sr.WriteLine("-- " + DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString());
-                sr.WriteLine("");
+                sw.WriteLine("-- GALHider Report");
+                sw.WriteLine("-- " + DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString());
+                sw.WriteLine("");
                 // Counts come from the list view, so the report matches what the form currently
                 // shows.
-                sr.WriteLine("   " + m_Names.Items.Count + " objects");
+                sw.WriteLine("   " + m_Names.Items.Count + " objects");
 
                 // count errors
                 int iErrCount = 0;
@@ -329,18 +329,18 @@ namespace GALHider
                         iErrCount++;
                 }
 
-                sr.WriteLine("   " + (m_Names.Items.Count - iErrCount) + " success");
-                sr.WriteLine("   " + iErrCount + " errors");
-                sr.WriteLine("");
+                sw.WriteLine("   " + (m_Names.Items.Count - iErrCount) + " success");
+                sw.WriteLine("   " + iErrCount + " errors");
+                sw.WriteLine("");
                 string strLine;
                 for (int i = 0; i < m_Names.Items.Count; i++)
                 {                                        
                     ListViewItem lvi = m_Names.Items[i];                                             
                     ListViewItem.ListViewSubItemCollection lv = lvi.SubItems;
                     strLine = lv[0].Text + " (" + lv[1].Text + ")";
-                    sr.WriteLine(strLine);
+                    sw.WriteLine(strLine);
                     strLine = lv[2].Text;
-                    sr.WriteLine(strLine);
+                    sw.WriteLine(strLine);
                     // An empty flag column means the attribute was unset, so it is written as <not
                     // set>.
                     if (lv[3].Text.Length > 0)
@@ -351,10 +351,10 @@ namespace GALHider
                     {
                         strLine = "msExchHideFromAddressLists = <not set>";
                     }
-                    sr.WriteLine(strLine);
+                    sw.WriteLine(strLine);
                     strLine = lv[4].Text;
-                    sr.WriteLine(strLine);
-                    sr.WriteLine("");
+                    sw.WriteLine(strLine);
+                    sw.WriteLine("");
                 }
             }
             catch (Exception)
@@ -365,8 +365,8 @@ namespace GALHider
             finally
             {
                 // Closing the writer also closes fs, so closing fs again has no further effect.
-                if (sr != null)
-                    sr.Close();
+                if (sw != null)
+                    sw.Close();
                 if (fs != null)
                     fs.Close();
             }
