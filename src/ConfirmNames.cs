@@ -220,8 +220,7 @@ namespace GALHider
                 {
                     LVS[3] = "";
                 }
-                ListViewItem i = new ListViewItem(LVS);
-                m_Names.Items.Add(i);
+                m_Names.Items.Add(new ListViewItem(LVS));
             }
         }
         /// <summary>

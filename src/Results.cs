@@ -288,8 +288,7 @@ namespace GALHider
                     LVS[3] = "";
                 }
                 LVS[4] = es.strResult;
-                ListViewItem i = new ListViewItem(LVS);
-                m_Names.Items.Add(i);
+                m_Names.Items.Add(new ListViewItem(LVS));
             }
         }
 
@@ -322,10 +321,7 @@ namespace GALHider
                 // failures give 5 success and 2 errors.
                 for (int i = 0; i < m_Names.Items.Count; i++)
                 {
-                    ListViewItem lvi = m_Names.Items[i];
-                    ListViewItem.ListViewSubItemCollection lv = lvi.SubItems;
-                    string x = lv[4].Text;
-                    if (x.ToLower().IndexOf("error") > -1)
+                    if (m_Names.Items[i].SubItems[4].Text.ToLower().IndexOf("error") > -1)
                         iErrCount++;
                 }
 
@@ -335,8 +331,7 @@ namespace GALHider
                 string strLine;
                 for (int i = 0; i < m_Names.Items.Count; i++)
                 {                                        
-                    ListViewItem lvi = m_Names.Items[i];                                             
-                    ListViewItem.ListViewSubItemCollection lv = lvi.SubItems;
+                    ListViewItem.ListViewSubItemCollection lv = m_Names.Items[i].SubItems;
                     strLine = lv[0].Text + " (" + lv[1].Text + ")";
                     sw.WriteLine(strLine);
                     strLine = lv[2].Text;
